@@ -6,12 +6,11 @@ using System.Windows;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
-using WildTrain.Low;
 using Microsoft.Phone.Shell;
+using MessageBox = System.Windows.MessageBox;
 
 namespace WildTrain
 {
