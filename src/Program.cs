@@ -1,5 +1,28 @@
+using System;
+using System.IO;
+using Microsoft.Phone.Shell;
+
 namespace WildTrain
 {
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the game. The phone's part is played by the stand-ins in
+        /// stubs/: the mouse is the touchscreen, and closing the window leaves the game.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+            using (Game1 game = new Game1())
+            {
+                game.Components.Add(new MouseTouchScreen(game));
+                PhoneApplicationService.Current.Start();
+                game.Run();
+                PhoneApplicationService.Current.Leave();
+            }
+        }
+    }
+
     public enum SongEnum { track, song }
     public enum SoundEnum { click, coal, guitar, horn, horse, level1, level2, level3, level4, level5, level6, loose, shot, tick, track, victory, water, repair, bomb, tool }
     public enum TextureEnum { 
