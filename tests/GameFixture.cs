@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Microsoft.Phone.Shell;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using Xunit;
+
+namespace WildTrain.Tests
+{
+    /// <summary>
+    /// One game for the whole run (a second Game in one process breaks OpenAL), started as
+    /// Program.Main starts it. The tests step its clock: each Frame is one Update and Draw, 1/30 s
+    /// of game time after the one before, as Run would make them.
+    /// </summary>
+    public class GameFixture : IDisposable
+    {
+        public class SteppedGame : Game1
+        {
+            public TimeSpan Clock;
+
+            public void Frame()
+            {
+                Clock += TargetElapsedTime;
+                GameTime time = new GameTime(Clock, TargetElapsedTime);
+                Update(time);
+                Draw(time);
+            }
+        }
+
+        public readonly SteppedGame Game;
+
+        public GameFixture()
+        {
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+            File.Delete("PhoneState.txt");
+            Game = new SteppedGame();
+            PhoneApplicationService.Current.Start();
+            Game.RunOneFrame();
+        }
+
+        public void Dispose()
+        {
+            Game.Dispose();
+        }
+
+        /// <summary>
+        /// Puts the game back as a new start finds it: on the intro at game time 0, with no menu,
+        /// no level, no waiting tap and an empty State.
+        /// </summary>
+        public void Restart()
+        {
+            Game1.State = Game1.GameState.Intro;
+            foreach (string name in new[] { "_Intro", "_Menu", "_Level" })
+                typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).SetValue(Game, null);
+            while (TouchPanel.IsGestureAvailable)
+                TouchPanel.ReadGesture();
+            PhoneApplicationService.Current.State.Clear();
+            Game.Clock = TimeSpan.Zero;
+        }
+
+        public void Frames(double seconds)
+        {
+            TimeSpan end = Game.Clock + TimeSpan.FromSeconds(seconds);
+            while (Game.Clock < end)
+                Game.Frame();
+        }
+
+        /// <summary>A tap as the touchscreen stand-in puts it in, then one frame.</summary>
+        public void Tap(float x, float y)
+        {
+            MouseTouchScreen.Touch(TouchLocationState.Pressed, new Vector2(x, y));
+            MouseTouchScreen.Touch(TouchLocationState.Released, new Vector2(x, y));
+            Game.Frame();
+        }
+
+        internal Level Level => Field<Level>(Game, "_Level");
+
+        /// <summary>Reads a private field of the game's own classes.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
+        }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameFixture> { }
+}
