@@ -135,7 +135,7 @@ namespace WildTrain
                 engine_state = 0;
             }
 
-            Speed -= ((max_hit_points - hit_points) / max_hit_points * air_drag*5);
+            Speed -= ((float)(max_hit_points - hit_points) / max_hit_points * air_drag*5);
             // Speed is clamped at 0 so the scrolling never runs backwards.
             if (Speed < 0) Speed = 0;
         }
