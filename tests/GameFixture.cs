@@ -28,6 +28,8 @@ namespace WildTrain.Tests
             }
         }
 
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
         public readonly SteppedGame Game;
 
         public GameFixture()
@@ -52,7 +54,7 @@ namespace WildTrain.Tests
         {
             Game1.State = Game1.GameState.Intro;
             foreach (string name in new[] { "_Intro", "_Menu", "_Level" })
-                typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).SetValue(Game, null);
+                typeof(Game1).GetField(name, Private).SetValue(Game, null);
             while (TouchPanel.IsGestureAvailable)
                 TouchPanel.ReadGesture();
             PhoneApplicationService.Current.State.Clear();
@@ -76,10 +78,28 @@ namespace WildTrain.Tests
 
         internal Level Level => Field<Level>(Game, "_Level");
 
+        internal Train Train => Field<Train>(Level, "_train");
+
+        /// <summary>
+        /// Starts a level as the level select does, taps its instruction screen and waits out the
+        /// countdown, so that it is running.
+        /// </summary>
+        internal Level PlayLevel(int index)
+        {
+            Game1.StartLevel(index);
+            Game1.State = Game1.GameState.Game;
+            Tap(240, 400);
+            Frames(4);
+            return Level;
+        }
+
         /// <summary>Reads a private field of the game's own classes.</summary>
         public static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
+            Type type = owner.GetType();
+            while (type.GetField(name, Private) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, Private).GetValue(owner);
         }
     }
 
