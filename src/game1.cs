@@ -263,8 +263,7 @@ namespace WildTrain
             PhoneApplicationService.Current.State.Add("health", _Level.returnHealth());
             PhoneApplicationService.Current.State.Add("temperature", _Level.returnTemperature());
             PhoneApplicationService.Current.State.Add("level", _Level.returnLevel());
-            // "startInfo" is filled from returnLevel, the same value stored under "level".
-            PhoneApplicationService.Current.State.Add("startInfo", _Level.returnLevel());
+            PhoneApplicationService.Current.State.Add("startInfo", _Level.returnStartPosition());
             PhoneApplicationService.Current.State.Add("distance", _Level.returnDistance());
             PhoneApplicationService.Current.State.Add("fore_item_1", _Level.return_fore_item_1());
             PhoneApplicationService.Current.State.Add("fore_item_2", _Level.return_fore_item_2());
