@@ -423,6 +423,7 @@ namespace WildTrain
                                 if (g.Position.Y > 440 && g.Position.Y < 620)
                                 {
                                     Game1.State = Game1.GameState.Menu;
+                                    AudioManager.PlayBackground();
                                 }
                             }
                         }
@@ -448,6 +449,7 @@ namespace WildTrain
                                     if (g.Position.Y > 498 && g.Position.Y < 612)
                                     {
                                         Game1.State = Game1.GameState.Menu;
+                                        AudioManager.PlayBackground();
                                     }
                                 }
                             }

@@ -29,6 +29,7 @@ namespace WildTrain
 
         private Intro _Intro;
         private Menu _Menu;
+        private AudioManager _AudioManager;
         private static Level _Level;
 
         string fileName = "WildTrain.dat";
@@ -333,6 +334,8 @@ namespace WildTrain
             // Create a new SpriteBatch, which can be used to draw textures.
             spriteBatch = new SpriteBatch(GraphicsDevice);
             LoadHelper.Load(Content);
+            _AudioManager = new AudioManager();
+            AudioManager.PlayBackground();
         }
 
         /// <summary>
