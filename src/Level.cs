@@ -400,6 +400,13 @@ namespace WildTrain
                         State = States.Finnished;
                         AudioManager.StopBackground();
                         level_time = (int)gameTime.TotalGameTime.TotalSeconds - seconds;
+
+                        HighScore highScore = new HighScore();
+                        if ((int)score > highScore.GetScore(level_index))
+                        {
+                            highScore.SaveScore(level_index, (int)score);
+                            highScore.SaveTime(level_index, level_time);
+                        }
                     }
 
                     break;

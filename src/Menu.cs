@@ -21,6 +21,7 @@ namespace WildTrain
         private enum Views { Main, Level, Highscore, None };
 
         List<string> mainMenuButtons = new List<string>();
+        HighScore highScore;
 
         Views View = Views.Main;
         Views tmpView = Views.None;
@@ -103,6 +104,7 @@ namespace WildTrain
                             if (gesture.Position.X > 130 & gesture.Position.X < 200)
                             {
                                 tmpView = Views.Highscore;
+                                highScore = new HighScore();
                                 // activeButtonOffset must match the position that button gets in
                                 // the normal layout, 300 - 100 * index, so the animated text stays
                                 // in place.
@@ -193,6 +195,10 @@ namespace WildTrain
                     break;
                 case Views.Highscore:
                     spritebatch.Draw(LoadHelper.Textures[TextureEnum.highscore], new Rectangle(0, 0, 480, 800), Color.White);
+                    // One row per level, 1 to 5: the score and the time as m:s.
+                    for (int i = 1; i <= 5; i++)
+                        spritebatch.DrawString(LoadHelper.Fonts[FontEnum.Arial42], i + ".  " + highScore.GetScore(i) + "   " + highScore.GetTime(i) / 60 + ":" + highScore.GetTime(i) % 60,
+                                               new Vector2(400 - 60 * i, 150), Color.Black, (float)(Math.PI / 2), Vector2.Zero, 1f, SpriteEffects.None, 0);
                     break;
 
             }
