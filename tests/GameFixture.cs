@@ -68,6 +68,23 @@ namespace WildTrain.Tests
                 Game.Frame();
         }
 
+        /// <summary>
+        /// Plays a level as a player would, buying coal whenever the boiler cools under 120,
+        /// until it is won or lost.
+        /// </summary>
+        internal Level WinLevel(int index)
+        {
+            Level level = PlayLevel(index);
+            while (Field<object>(level, "State").ToString() == "Running")
+            {
+                if (Train.GetTemperature() < 120 && Train.GetState() == "ok")
+                    Tap(290, 740);
+                else
+                    Game.Frame();
+            }
+            return level;
+        }
+
         /// <summary>A tap as the touchscreen stand-in puts it in, then one frame.</summary>
         public void Tap(float x, float y)
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace WildTrain.Tests
@@ -154,6 +155,22 @@ namespace WildTrain.Tests
         }
 
         [Fact]
+        public void BackgroundSongStopsInALevelAndPlaysAgainBackInTheMenu()
+        {
+            Level level = fixture.PlayLevel(1);
+            Assert.Equal(LoadHelper.Songs[SongEnum.track], MediaPlayer.Queue.ActiveSong);
+            Assert.True(MediaPlayer.IsRepeating);
+            fixture.Train.Hit(246);
+            fixture.Game.Frame();
+            Assert.Equal(MediaState.Stopped, MediaPlayer.State);
+            fixture.Tap(150, 530);
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
+            Assert.Equal(LoadHelper.Songs[SongEnum.song], MediaPlayer.Queue.ActiveSong);
+            Game1.StartLevel(2);
+            Assert.Equal(MediaState.Stopped, MediaPlayer.State);
+        }
+
+        [Fact]
         public void LevelIsLostWhenTheTrainStopsOrItsHealthFallsUnder5()
         {
             Level level = fixture.PlayLevel(1);
@@ -176,14 +193,7 @@ namespace WildTrain.Tests
         [Fact]
         public void LevelIsWonPastItsLengthAndTheVictoryScreenOffersRetryNextAndMenu()
         {
-            Level level = fixture.PlayLevel(1);
-            while (StateOf(level) == "Running")
-            {
-                if (fixture.Train.GetTemperature() < 120 && fixture.Train.GetState() == "ok")
-                    fixture.Tap(290, 740);
-                else
-                    fixture.Game.Frame();
-            }
+            Level level = fixture.WinLevel(1);
             Assert.True(GameFixture.Field<bool>(level, "victory"));
             Assert.True(float.Parse(level.returnDistance()) > 147);
 
