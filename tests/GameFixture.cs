@@ -93,7 +93,11 @@ namespace WildTrain.Tests
             Game.Frame();
         }
 
-        internal Level Level => Field<Level>(Game, "_Level");
+        internal Level Level
+        {
+            get { return Field<Level>(Game, "_Level"); }
+            set { typeof(Game1).GetField("_Level", Private).SetValue(null, value); }
+        }
 
         internal Train Train => Field<Train>(Level, "_train");
 

@@ -200,10 +200,10 @@ namespace WildTrain.Tests
             fixture.Tap(150, 200);
             Assert.Equal("1", fixture.Level.returnLevel());
             Assert.NotSame(level, fixture.Level);
-            typeof(Game1).GetField("_Level", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, level);
+            fixture.Level = level;
             fixture.Tap(150, 400);
             Assert.Equal("2", fixture.Level.returnLevel());
-            typeof(Game1).GetField("_Level", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, level);
+            fixture.Level = level;
             fixture.Tap(150, 550);
             Assert.Equal(Game1.GameState.Menu, Game1.State);
         }
