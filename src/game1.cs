@@ -137,6 +137,9 @@ namespace WildTrain
                 PhoneApplicationService.Current.State.Add("distance", distance);
                 PhoneApplicationService.Current.State.Add("fore_item_1", fore_item_1);
                 PhoneApplicationService.Current.State.Add("fore_item_2", fore_item_2);
+                // A level still held from before the suspension is dropped too, so Update builds
+                // the level again from these keys and takes them out of State.
+                _Level = null;
                 State = GameState.Game;
             }
         }

@@ -50,6 +50,19 @@ namespace WildTrain.Tests
         }
 
         [Fact]
+        public void LevelResumedWhileTheGameStillRunsCanBeLeftAgain()
+        {
+            Level left = fixture.PlayLevel(3);
+            PhoneApplicationService.Current.Leave();
+            Console.SetIn(new StringReader("ok\n"));
+            PhoneApplicationService.Current.Start();
+            fixture.Game.Frame();
+
+            PhoneApplicationService.Current.Leave();
+            Assert.Equal(left.returnScore(), PhoneApplicationService.Current.State["playerscore"]);
+        }
+
+        [Fact]
         public void CancelDropsTheLeftLevelAndShowsTheIntro()
         {
             fixture.PlayLevel(2);
