@@ -89,9 +89,6 @@ namespace WildTrain
             {
                 _foreground_item1.setPosition(PhoneApplicationService.Current.State["startInfo"].ToString());
                 PhoneApplicationService.Current.State.Remove("startInfo");
-
-                State = States.Counting;
-
             }
 
 
@@ -107,8 +104,7 @@ namespace WildTrain
             help = temp_help;
             count_seconds = -1;
 
-            // This assignment runs after the reload branch above, so a resumed level also starts
-            // on the instruction screen and waits for a tap before counting down.
+            // A resumed level skips the instruction screen: the reload branch below sets Counting.
             State = States.Beggining;
             count_texture = LoadHelper.Textures[TextureEnum.count_3];
             
@@ -129,6 +125,7 @@ namespace WildTrain
             {
                 // if tombstoned it must have been reloaded
                 PhoneApplicationService.Current.State.Remove("IsReload");
+                State = States.Counting;
 
                 // retrieve level stats for when it was tombstoned. 
                 score = float.Parse(PhoneApplicationService.Current.State["playerscore"].ToString());
@@ -387,6 +384,7 @@ namespace WildTrain
                         victory = false;
                         State = States.Finnished;
                         AudioManager.StopBackground();
+                        AudioManager.PlaySound(LoadHelper.Sounds[SoundEnum.loose]);
                         // The time is measured from the start of the countdown, so it includes the
                         // three counting seconds.
                         level_time = (int)gameTime.TotalGameTime.TotalSeconds - seconds;
@@ -399,6 +397,7 @@ namespace WildTrain
                         victory = true;
                         State = States.Finnished;
                         AudioManager.StopBackground();
+                        AudioManager.PlaySound(LoadHelper.Sounds[SoundEnum.victory]);
                         level_time = (int)gameTime.TotalGameTime.TotalSeconds - seconds;
 
                         HighScore highScore = new HighScore();
@@ -569,15 +568,11 @@ namespace WildTrain
             if (State == States.Finnished)
                 if (!victory)
                 {
-                    // This sound is requested on every frame drawn while the level is finished,
-                    // not just once.
-                    AudioManager.PlaySound(LoadHelper.Sounds[SoundEnum.loose]);
                     spritebatch.Draw(LoadHelper.Textures[TextureEnum.game_over], new Rectangle(0, 0, 480, 800), Color.White);
                 }
                 else
                     if (victory)
                     {
-                        AudioManager.PlaySound(LoadHelper.Sounds[SoundEnum.victory]);
                         // Converts level_time in seconds to minutes and seconds, so 75 shows as
                         // "1:15". The seconds are not zero-padded, so 65 shows as "1:5".
                         if (level_time < 60) time = "0:" + level_time.ToString();

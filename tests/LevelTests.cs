@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -21,6 +24,14 @@ namespace WildTrain.Tests
         static string StateOf(object level) => GameFixture.Field<object>(level, "State").ToString();
 
         static float Score(Level level) => float.Parse(level.returnScore());
+
+        /// <summary>How many plays of a sound MonoGame's pool of playing sounds holds.</summary>
+        static int Plays(SoundEnum sound)
+        {
+            Type pool = typeof(SoundEffect).Assembly.GetType("Microsoft.Xna.Framework.Audio.SoundEffectInstancePool");
+            var playing = (List<SoundEffectInstance>)pool.GetField("_playingInstances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return playing.Count(instance => GameFixture.Field<SoundEffect>(instance, "_effect") == LoadHelper.Sounds[sound]);
+        }
 
         Color Pixel(int x, int y)
         {
@@ -175,9 +186,11 @@ namespace WildTrain.Tests
         {
             Level level = fixture.PlayLevel(1);
             fixture.Train.SetTemperature(0);
+            int plays = Plays(SoundEnum.loose);
             fixture.Frames(4);
             Assert.Equal("Finnished", StateOf(level));
             Assert.False(GameFixture.Field<bool>(level, "victory"));
+            Assert.Equal(plays + 1, Plays(SoundEnum.loose));
             fixture.Tap(150, 270);
             Assert.NotSame(level, fixture.Level);
             Assert.Equal("1", fixture.Level.returnLevel());
