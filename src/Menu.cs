@@ -62,6 +62,7 @@ namespace WildTrain
                             {
                                 AudioManager.PlaySound(LoadHelper.Sounds[SoundEnum.click]);
                                 View = Views.Main;
+                                break;
                             }
 
                             // Each rectangle is one level's icon on the selectlevel image in
