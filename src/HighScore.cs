@@ -70,7 +70,7 @@ namespace WildTrain
             // The file must hold ten lines, alternating score and time for rows 1 to 5. A missing
             // line gives null and int.Parse throws, and so does any non-numeric text, so a short
             // or edited file stops construction.
-            StreamReader reader = new StreamReader("MyScore.txt");
+            using StreamReader reader = new StreamReader("MyScore.txt");
             strText = reader.ReadLine();
             row1.score = int.Parse(strText);
             strText = reader.ReadLine();
