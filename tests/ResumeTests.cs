@@ -24,6 +24,12 @@ namespace WildTrain.Tests
         void StartAgainAnswering(string answer)
         {
             fixture.Restart();
+            ComeBackAnswering(answer);
+        }
+
+        /// <summary>The phone brings the game back: Activated, the prompt answered, one frame.</summary>
+        void ComeBackAnswering(string answer)
+        {
             Console.SetIn(new StringReader(answer + "\n"));
             PhoneApplicationService.Current.Start();
             fixture.Game.Frame();
@@ -54,9 +60,7 @@ namespace WildTrain.Tests
         {
             Level left = fixture.PlayLevel(3);
             PhoneApplicationService.Current.Leave();
-            Console.SetIn(new StringReader("ok\n"));
-            PhoneApplicationService.Current.Start();
-            fixture.Game.Frame();
+            ComeBackAnswering("ok");
 
             PhoneApplicationService.Current.Leave();
             Assert.Equal(left.returnScore(), PhoneApplicationService.Current.State["playerscore"]);
