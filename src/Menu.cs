@@ -157,8 +157,7 @@ namespace WildTrain
                         int i = 0;
                         foreach (string item in mainMenuButtons)
                         {
-                            string text = item;
-                            DrawText(LoadHelper.Fonts[FontEnum.Arial42], text, 300 - (100 * i), spritebatch, 0f);
+                            DrawText(LoadHelper.Fonts[FontEnum.Arial42], item, 300 - (100 * i), spritebatch, 0f);
                             i++;
                         }
                     }
@@ -176,9 +175,8 @@ namespace WildTrain
                         int i = 0;
                         foreach (string item in mainMenuButtons)
                         {
-                            string text = item;
-                            if (text != movementStr)
-                                DrawText(LoadHelper.Fonts[FontEnum.Arial42], text, 300 - (100 * i), spritebatch, 0f);
+                            if (item != movementStr)
+                                DrawText(LoadHelper.Fonts[FontEnum.Arial42], item, 300 - (100 * i), spritebatch, 0f);
                                 else DrawText(LoadHelper.Fonts[FontEnum.Arial42], movementStr, activeButtonOffset, spritebatch, movement);
                             i++;
                         }

@@ -419,8 +419,6 @@ namespace WildTrain
         /// <param name="gameTime">Provides a snapshot of timing values.</param>
         protected override void Draw(GameTime gameTime)
         {
-            GraphicsDevice graphicsDevice = graphics.GraphicsDevice;
-
             graphics.GraphicsDevice.Clear(Color.Black);
 
             spriteBatch.Begin();
