@@ -562,7 +562,7 @@ namespace WildTrain
 
             if (State == States.Counting || count_go)
             {
-                spritebatch.Draw(count_texture, new Rectangle(240 - (int)count_texture.Width / 2, 400 - (int)count_texture.Height / 2, count_texture.Width, count_texture.Height), Color.White);
+                spritebatch.Draw(count_texture, new Rectangle(240 - count_texture.Width / 2, 400 - count_texture.Height / 2, count_texture.Width, count_texture.Height), Color.White);
             }
 
             if (State == States.Finnished)
@@ -576,7 +576,7 @@ namespace WildTrain
                         // Converts level_time in seconds to minutes and seconds, so 75 shows as
                         // "1:15". The seconds are not zero-padded, so 65 shows as "1:5".
                         if (level_time < 60) time = "0:" + level_time.ToString();
-                        else time = ((int)((level_time - (level_time % 60)) / 60)).ToString() + ":" + (level_time % 60).ToString();
+                        else time = ((level_time - (level_time % 60)) / 60).ToString() + ":" + (level_time % 60).ToString();
 
                         spritebatch.Draw(LoadHelper.Textures[TextureEnum.victory], new Rectangle(0, 0, 480, 800), Color.White);
                         spritebatch.DrawString(LoadHelper.Fonts[FontEnum.Arial42], time, new Vector2(280, 222), Color.Yellow, (90 * (float)Math.PI / 180), new Vector2(0, 0), 1f, SpriteEffects.None, 1f);
